@@ -1,0 +1,5 @@
+namespace Widgets.Core;
+
+public abstract class AVisualUnit
+{
+}

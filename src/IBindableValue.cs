@@ -1,0 +1,8 @@
+namespace Widgets.Core;
+
+public interface IBindableValue<T>
+{
+    T Value { get; }
+
+    event Action Changed;
+}

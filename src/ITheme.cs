@@ -1,0 +1,6 @@
+namespace Widgets.Core;
+
+public interface ITheme
+{
+    void Apply(AWidget widget, string styleId);
+}

@@ -1,0 +1,5 @@
+namespace Widgets.Core;
+
+public class MenuItem
+{
+}
