@@ -8,12 +8,15 @@ public class WidgetViewCacheSortedSet<TView> : IWidgetViewCache<TView>
 
     private readonly int _limit = 15;
 
+    private long _pushed;
+
     public bool IsNotEmpty => _items.Count > 0;
 
     private static int OnCompare(CacheItem a, CacheItem b)
     {
         var value = a.Width.CompareTo(b.Width);
-        return value != 0 ? value : a.Height.CompareTo(b.Height);
+        value = value != 0 ? value : a.Height.CompareTo(b.Height);
+        return value != 0 ? value : a.Order.CompareTo(b.Order);
     }
 
     public TView Pop(int w, int h)
@@ -53,7 +56,7 @@ public class WidgetViewCacheSortedSet<TView> : IWidgetViewCache<TView>
 
     public void Push(int width, int height, TView view)
     {
-        _items.Add(new CacheItem(width, height, view));
+        _items.Add(new CacheItem(width, height, view, ++_pushed));
     }
 
     private static CacheItem GetBest(IEnumerable<CacheItem> items, int w, int h)
@@ -88,12 +91,14 @@ public class WidgetViewCacheSortedSet<TView> : IWidgetViewCache<TView>
         public readonly int Width;
         public readonly int Height;
         public readonly TView View;
+        public readonly long Order;
 
-        public CacheItem(int width, int height, TView view)
+        public CacheItem(int width, int height, TView view, long order = 0)
         {
             Width = width;
             Height = height;
             View = view;
+            Order = order;
         }
     }
 }

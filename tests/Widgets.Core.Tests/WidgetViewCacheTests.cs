@@ -23,9 +23,11 @@ public class WidgetViewCacheTests
         cache.Push(10, 10, "small");
         cache.Push(20, 20, "middle");
         cache.Push(50, 50, "large");
+        cache.Push(50, 50, "large");
 
         Assert.Equal("small", cache.Pop(10, 10));
         Assert.Equal("middle", cache.Pop(22, 19));
+        Assert.Equal("large", cache.Pop(0, 0));
         Assert.Equal("large", cache.Pop(0, 0));
         Assert.False(cache.IsNotEmpty);
     }
