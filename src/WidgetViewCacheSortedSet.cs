@@ -23,34 +23,34 @@ public class WidgetViewCacheSortedSet<TView> : IWidgetViewCache<TView>
     {
         if (_items.Count > _limit)
         {
-            var ss = new List<CacheItem>();
+            var candidates = new List<CacheItem>();
 
-            var aa = _items.GetViewBetween(
+            var above = _items.GetViewBetween(
                 new CacheItem(w, h, null),
                 new CacheItem(int.MaxValue, int.MaxValue, null));
-            var bb = _items.GetViewBetween(
+            var below = _items.GetViewBetween(
                 new CacheItem(int.MinValue, int.MinValue, null),
                 new CacheItem(w, h, null));
 
-            if (aa.Count > 0)
+            if (above.Count > 0)
             {
-                ss.Add(aa.Min);
+                candidates.Add(above.Min);
             }
 
-            if (bb.Count > 0)
+            if (below.Count > 0)
             {
-                ss.Add(bb.Max);
+                candidates.Add(below.Max);
             }
 
-            var r = GetBest(ss, w, h);
-            _items.Remove(r);
-            return r.View;
+            var best = GetBest(candidates, w, h);
+            _items.Remove(best);
+            return best.View;
         }
 
         {
-            var r = GetBest(_items, w, h);
-            _items.Remove(r);
-            return r.View;
+            var best = GetBest(_items, w, h);
+            _items.Remove(best);
+            return best.View;
         }
     }
 
@@ -61,7 +61,7 @@ public class WidgetViewCacheSortedSet<TView> : IWidgetViewCache<TView>
 
     private static CacheItem GetBest(IEnumerable<CacheItem> items, int w, int h)
     {
-        var res = new CacheItem(0, 0, null);
+        var best = new CacheItem(0, 0, null);
         foreach (var cacheItem in items)
         {
             if (cacheItem.Width == w && cacheItem.Height == h)
@@ -69,21 +69,21 @@ public class WidgetViewCacheSortedSet<TView> : IWidgetViewCache<TView>
                 return cacheItem;
             }
 
-            if (res.View == null)
+            if (best.View == null)
             {
-                res = cacheItem;
+                best = cacheItem;
             }
             else
             {
                 if (Math.Abs(cacheItem.Width - w) + Math.Abs(cacheItem.Height - h) <
-                    Math.Abs(res.Width - w) + Math.Abs(res.Height - h))
+                    Math.Abs(best.Width - w) + Math.Abs(best.Height - h))
                 {
-                    res = cacheItem;
+                    best = cacheItem;
                 }
             }
         }
 
-        return res;
+        return best;
     }
 
     private readonly struct CacheItem
