@@ -32,7 +32,7 @@ public static class WidgetUtils
     public static void Subscribe<T>(this BindableValue<T> value, Action action,
         CompositeDisposable disposable)
     {
-        disposable.Add(((IBindableValue<T>)value).Subscribe(action));
+        disposable.Add(value.Subscribe(action));
     }
 
     public static IDisposable Subscribe<T>(this IBindableValue<T> value, Action action)
