@@ -104,14 +104,14 @@ public class WidgetCollection : IReadOnlyList<AWidget>
         (var newElement, var widgets) = other;
 
         var i = 0;
-        var widget = new AWidget[1 + widgets.Count];
-        widget[i++] = newElement;
+        var result = new AWidget[1 + widgets.Count];
+        result[i++] = newElement;
         foreach (var w in widgets)
         {
-            widget[i++] = w;
+            result[i++] = w;
         }
 
-        return new WidgetCollection(widget);
+        return new WidgetCollection(result);
     }
 
     public static implicit operator WidgetCollection((AWidget, AWidget, WidgetCollection) other)
@@ -119,15 +119,15 @@ public class WidgetCollection : IReadOnlyList<AWidget>
         (var newElement0, var newElement1, var widgets) = other;
 
         var i = 0;
-        var widget = new AWidget[2 + widgets.Count];
-        widget[i++] = newElement0;
-        widget[i++] = newElement1;
+        var result = new AWidget[2 + widgets.Count];
+        result[i++] = newElement0;
+        result[i++] = newElement1;
         foreach (var w in widgets)
         {
-            widget[i++] = w;
+            result[i++] = w;
         }
 
-        return new WidgetCollection(widget);
+        return new WidgetCollection(result);
     }
 
     public static implicit operator WidgetCollection(
@@ -135,11 +135,11 @@ public class WidgetCollection : IReadOnlyList<AWidget>
     {
         (var newElement0, var newElement1, var newElement2, var widgets) = other;
 
-        var widget =
+        var result =
             new List<AWidget> { newElement0, newElement1, newElement2 };
-        widget.AddRange(widgets);
+        result.AddRange(widgets);
 
-        return new WidgetCollection(widget);
+        return new WidgetCollection(result);
     }
 
     public static implicit operator WidgetCollection(
@@ -147,11 +147,11 @@ public class WidgetCollection : IReadOnlyList<AWidget>
     {
         (var newElement0, var newElement1, var newElement2, var newElement3, var widgets) = other;
 
-        var widget =
+        var result =
             new List<AWidget> { newElement0, newElement1, newElement2, newElement3 };
-        widget.AddRange(widgets);
+        result.AddRange(widgets);
 
-        return new WidgetCollection(widget);
+        return new WidgetCollection(result);
     }
 
     public static implicit operator WidgetCollection(
@@ -159,10 +159,10 @@ public class WidgetCollection : IReadOnlyList<AWidget>
     {
         (var newElement0, var newElement1, var newElement2, var newElement3, var newElement4, var widgets) = other;
 
-        var widget =
+        var result =
             new List<AWidget> { newElement0, newElement1, newElement2, newElement3, newElement4 };
-        widget.AddRange(widgets);
+        result.AddRange(widgets);
 
-        return new WidgetCollection(widget);
+        return new WidgetCollection(result);
     }
 }
